@@ -99,5 +99,13 @@ namespace Tests
 			Assert.Equal(2, data.Antialias);
 			Assert.Equal(2, data.ScreenFilterDetail);
 		}
+
+		[Fact]
+		public void DeleteMessageNamesTheDeletedFile()
+		{
+			var path = @"C:\SDK\bin\exe\game\x64\GraphicsConfig.ini";
+			var message = string.Format(GraphicsConfigurationTool.Properties.Resources.DeleteConfigExecution, path);
+			Assert.Contains(path, message);
+		}
 	}
 }
