@@ -107,5 +107,30 @@ namespace Tests
 			var message = string.Format(GraphicsConfigurationTool.Properties.Resources.DeleteConfigExecution, path);
 			Assert.Contains(path, message);
 		}
+
+		[Fact]
+		public void ResolutionBindsPairTheOtherResolutionByAspectRatio()
+		{
+			var data = new Data();
+			var changed = new System.Collections.Generic.List<string>();
+			data.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+
+			data.DisplayResolutionBind = "2560x1080";
+			Assert.Equal("2560x1080", data.RenderingResolutionBind);
+			Assert.Equal(new[] { "RenderingResolutionBind" }, changed);
+
+			// 1680x720 is within 0.1 of 2560x1080's ratio, so the display keeps it.
+			data.RenderingResolutionBind = "1680x720";
+			Assert.Equal("2560x1080", data.DisplayResolutionBind);
+			Assert.Equal(new[] { "RenderingResolutionBind", "DisplayResolutionBind" }, changed);
+
+			// Of the 16:9 display entries, 2880x1620 has the width nearest 2560.
+			data.RenderingResolutionBind = "2880x1620";
+			Assert.Equal("2880x1620", data.DisplayResolutionBind);
+
+			data.DisplayResolutionBind = "Auto";
+			Assert.Equal("2880x1620", data.RenderingResolutionBind);
+			Assert.Equal("Auto", data.DisplayResolutionWH);
+		}
 	}
 }
