@@ -12,7 +12,8 @@ namespace Tests
 	public class GraphicsConfigurationToolTests
 	{
 		/// <summary>
-		/// A new empty folder; LOCALAPPDATA points into it, so no per-user luminous.ini is read.
+		/// A new empty folder; LOCALAPPDATA points into it, so no per-user luminous.ini is read, and so
+		/// does LocalAppData, which SaveIni reads and which is a name of its own on Linux.
 		/// </summary>
 		internal static string NewFolder()
 		{
