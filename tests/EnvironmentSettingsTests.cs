@@ -118,18 +118,20 @@ namespace Tests
 		[Fact]
 		public void EnvironmentCheckerReadsTheRuntimeVersionsFromTheRegistry()
 		{
-			const string x64Key = @"HKEY_LOCAL_MACHINE\SOFTWARE\Wow6432Node\Microsoft\DevDiv\vc\Servicing\14.0\RuntimeMinimum";
-			const string x86Key = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\DevDiv\vc\Servicing\14.0\RuntimeMinimum";
+			// Mono's registry has one view, so the x86 check reads the x64 key here; Wow6432Node is
+			// where a 64-bit Windows keeps the x86 runtime's key, which the x64 check must not read.
+			const string x64Key = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\DevDiv\vc\Servicing\14.0\RuntimeMinimum";
+			const string x86Key = @"HKEY_LOCAL_MACHINE\SOFTWARE\Wow6432Node\Microsoft\DevDiv\vc\Servicing\14.0\RuntimeMinimum";
 			try
 			{
 				Assert.False(EnvironmentChecker.CheckRedistributableInstalledx64(VisualStudioVersion.VisualStudio2015));
 
-				Registry.SetValue(x64Key, "Version", "14.0.23506");
-				Assert.False(EnvironmentChecker.CheckRedistributableInstalled(VisualStudioVersion.VisualStudio2015_Update1));
-				Assert.True(EnvironmentChecker.CheckRedistributableInstalledx64(VisualStudioVersion.VisualStudio2015_Update1));
+				Registry.SetValue(x86Key, "Version", "14.0.23506");
+				Assert.False(EnvironmentChecker.CheckRedistributableInstalledx64(VisualStudioVersion.VisualStudio2015_Update1));
 
-				Registry.SetValue(x86Key, "Version", "14.0.23026");
+				Registry.SetValue(x64Key, "Version", "14.0.23026");
 				Assert.False(EnvironmentChecker.CheckRedistributableInstalled(VisualStudioVersion.VisualStudio2015_Update1));
+				Assert.True(EnvironmentChecker.CheckRedistributableInstalledx64(VisualStudioVersion.VisualStudio2015));
 				Assert.True(EnvironmentChecker.CheckRedistributableInstalled(VisualStudioVersion.VisualStudio2015));
 
 				Assert.Throws<ArgumentOutOfRangeException>(() => EnvironmentChecker.CheckRedistributableInstalled((VisualStudioVersion)99));

@@ -85,12 +85,13 @@ namespace Luminous.EnvironmentSettings
             {
                 Version parsedVersion;
                 var key = string.Format(
-                    @"HKEY_LOCAL_MACHINE\SOFTWARE\Wow6432Node\Microsoft\DevDiv\vc\Servicing\{0}\RuntimeMinimum",
+                    @"SOFTWARE\Microsoft\DevDiv\vc\Servicing\{0}\RuntimeMinimum",
                     coreVersion);
-                // The default only applies when the value name is absent; if the key itself is
-                // absent Registry.GetValue returns null, TryParse fails, and the 0.0.0 fallback
-                // below is used.
-                var versionString = Registry.GetValue(key, "Version", defaultMinVersionString) as string;
+                // The 64-bit view, so that a 32-bit process is not redirected to the x86 runtime's
+                // key. The default only applies when the value name is absent; if the key itself is
+                // absent OpenSubKey returns null, TryParse fails, and the 0.0.0 fallback below is
+                // used.
+                var versionString = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(key)?.GetValue("Version", defaultMinVersionString) as string;
                 if (Version.TryParse(versionString, out parsedVersion))
                 {
                     return parsedVersion;
@@ -121,12 +122,12 @@ namespace Luminous.EnvironmentSettings
             try
             {
                 Version parsedVersion;
-                // This key has no Wow6432Node segment, unlike the x64 one; the two differ only in
-                // that part.
+                // The same key as the x64 one, read in the 32-bit view, which a 64-bit Windows keeps
+                // under Wow6432Node.
                 var key = string.Format(
-                    @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\DevDiv\vc\Servicing\{0}\RuntimeMinimum",
+                    @"SOFTWARE\Microsoft\DevDiv\vc\Servicing\{0}\RuntimeMinimum",
                     coreVersion);
-                var versionString = Registry.GetValue(key, "Version", defaultMinVersionString) as string;
+                var versionString = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(key)?.GetValue("Version", defaultMinVersionString) as string;
                 if (Version.TryParse(versionString, out parsedVersion))
                 {
                     return parsedVersion;
