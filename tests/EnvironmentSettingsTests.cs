@@ -111,6 +111,8 @@ namespace Tests
 			Assert.Equal("sdk://tools/b.exe", EnvironmentSettings.ToUri(sdkFile));
 			Assert.Equal(dataFile, Path.GetFullPath(EnvironmentSettings.ToLocalPath("data://chr/a.tex")));
 			Assert.Equal(sdkFile, Path.GetFullPath(EnvironmentSettings.ToLocalPath("sdk://tools/b.exe")));
+			var spaced = Path.Combine(root, "data", "my modules", "a b.tex");
+			Assert.Equal(spaced, Path.GetFullPath(EnvironmentSettings.ToLocalPath(EnvironmentSettings.ToUri(spaced))));
 			Assert.Equal("", EnvironmentSettings.ToUri(Path.Combine(root, "bin", "c.dll")));
 			Assert.Equal("", EnvironmentSettings.ToLocalPath("bin://c.dll"));
 		}

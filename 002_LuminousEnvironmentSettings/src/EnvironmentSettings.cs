@@ -198,15 +198,15 @@ namespace Luminous.EnvironmentSettings
             if( fullPath.StartsWith( dataPath_, StringComparison.OrdinalIgnoreCase ) )
             {
                 // The trailing backslash makes Uri treat the root as a directory, so the relative
-                // part excludes its last segment. Spaces and some other characters come back
-                // percent-encoded.
+                // part excludes its last segment. It comes back percent-encoded, so it is decoded
+                // for ToLocalPath, which takes the address as written.
                 var rootUri = new Uri( dataPath_ + "\\" );
-                return "data://" + rootUri.MakeRelativeUri( new Uri( fullPath ) );
+                return "data://" + Uri.UnescapeDataString( rootUri.MakeRelativeUri( new Uri( fullPath ) ).ToString() );
             }
             else if( fullPath.StartsWith( sdkPath_, StringComparison.OrdinalIgnoreCase ) )
             {
                 var rootUri = new Uri( sdkPath_ + "\\" );
-                return "sdk://" + rootUri.MakeRelativeUri( new Uri( fullPath ) );
+                return "sdk://" + Uri.UnescapeDataString( rootUri.MakeRelativeUri( new Uri( fullPath ) ).ToString() );
             }
 
             // 未対応
