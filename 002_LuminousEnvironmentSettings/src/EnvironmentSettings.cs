@@ -298,7 +298,7 @@ namespace Luminous.EnvironmentSettings
                     else
                     {
                         // 値
-                        var words = line.Split( new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries );
+                        var words = line.Split( new char[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries );
                         if( words.Count() == 2 )
                         {
                             // Only the [Setting] section keeps raw text; every other section,
@@ -390,7 +390,7 @@ namespace Luminous.EnvironmentSettings
                             else
                             {
                                 // 値
-                                var words = line.Split( new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries );
+                                var words = line.Split( new char[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries );
                                 if( words.Count() == 2 )
                                 {
                                     string value = words[1].Trim();
