@@ -115,6 +115,13 @@ namespace Tests
 			Assert.Equal(spaced, Path.GetFullPath(EnvironmentSettings.ToLocalPath(EnvironmentSettings.ToUri(spaced))));
 			Assert.Equal("", EnvironmentSettings.ToUri(Path.Combine(root, "bin", "c.dll")));
 			Assert.Equal("", EnvironmentSettings.ToLocalPath("bin://c.dll"));
+
+			// A module line above the data and sdk lines finds no root yet, and gets an empty address.
+			var ini = Path.Combine(root, "sdk", "config", "Environment.ini");
+			File.WriteAllText(ini, "[Uri]\r\nmodule=..\\modules\r\nsdk=..\r\n");
+			EnvironmentSettings.Init(ini, false);
+			Assert.Equal("", EnvironmentSettings.GetSetting("Module", null));
+			Assert.Equal("sdk://tools/b.exe", EnvironmentSettings.ToUri(sdkFile));
 		}
 
 		[Fact]

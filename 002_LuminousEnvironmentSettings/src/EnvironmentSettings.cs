@@ -194,8 +194,8 @@ namespace Luminous.EnvironmentSettings
 
             // This is a plain prefix test with no separator check, so a sibling folder that starts
             // with the data path's text also matches. Data is tested before sdk, so data wins if
-            // one path contains the other. If dataPath_ is empty, every path matches.
-            if( fullPath.StartsWith( dataPath_, StringComparison.OrdinalIgnoreCase ) )
+            // one path contains the other. A root that is not set yet matches nothing.
+            if( string.IsNullOrEmpty( dataPath_ ) == false && fullPath.StartsWith( dataPath_, StringComparison.OrdinalIgnoreCase ) )
             {
                 // The trailing backslash makes Uri treat the root as a directory, so the relative
                 // part excludes its last segment. It comes back percent-encoded, so it is decoded
@@ -203,7 +203,7 @@ namespace Luminous.EnvironmentSettings
                 var rootUri = new Uri( dataPath_ + "\\" );
                 return "data://" + Uri.UnescapeDataString( rootUri.MakeRelativeUri( new Uri( fullPath ) ).ToString() );
             }
-            else if( fullPath.StartsWith( sdkPath_, StringComparison.OrdinalIgnoreCase ) )
+            else if( string.IsNullOrEmpty( sdkPath_ ) == false && fullPath.StartsWith( sdkPath_, StringComparison.OrdinalIgnoreCase ) )
             {
                 var rootUri = new Uri( sdkPath_ + "\\" );
                 return "sdk://" + Uri.UnescapeDataString( rootUri.MakeRelativeUri( new Uri( fullPath ) ).ToString() );
