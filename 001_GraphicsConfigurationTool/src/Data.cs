@@ -73,36 +73,36 @@ namespace GraphicsConfigurationTool
 		/// </summary>
 		private static string matchFromList(IEnumerable<Resolution> list, string current, string aspectReference)
 		{
-			Resolution r1, r2;
-			if (!Resolution.TryParse(aspectReference, out r1) || !Resolution.TryParse(current, out r2))
+			Resolution reference, currentResolution;
+			if (!Resolution.TryParse(aspectReference, out reference) || !Resolution.TryParse(current, out currentResolution))
 			{
 				return current;
 			}
-			var a = r1.GetAspectRatio();
-			var m = System.Math.Abs(r2.GetAspectRatio() - a);
+			var aspect = reference.GetAspectRatio();
+			var nearestDifference = System.Math.Abs(currentResolution.GetAspectRatio() - aspect);
 			// The 0.1 tolerance treats nearby ratios as equal, so 1024x768 (1.33) is not matched
 			// to 1.78 entries, while a small rounding gap causes no change.
-			if (m < 0.1f) { return current; }
-			var nr = r2;
-			foreach (var r3 in list)
+			if (nearestDifference < 0.1f) { return current; }
+			var nearest = currentResolution;
+			foreach (var candidate in list)
 			{
-				var t = System.Math.Abs(r3.GetAspectRatio() - a);
+				var difference = System.Math.Abs(candidate.GetAspectRatio() - aspect);
 				// Entries with equal difference also pass this test, so ties reach the width check
 				// below.
-				if (t > m) { continue; }
-				if (m == t)
+				if (difference > nearestDifference) { continue; }
+				if (nearestDifference == difference)
 				{
 					// Widths are cast to int after uint subtraction, which gives the right signed
 					// distance for widths that fit in an int.
-					if (System.Math.Abs((int)(nr.Width - r2.Width)) < System.Math.Abs((int)(r3.Width - r2.Width)))
+					if (System.Math.Abs((int)(nearest.Width - currentResolution.Width)) < System.Math.Abs((int)(candidate.Width - currentResolution.Width)))
 					{
 						continue;
 					}
 				}
-				m = t;
-				nr = r3;
+				nearestDifference = difference;
+				nearest = candidate;
 			}
-			return nr.ToString();
+			return nearest.ToString();
 		}
 
 		public IEnumerable<Resolution> renderingResolutionList_ = new List<Resolution>
