@@ -48,14 +48,14 @@ namespace GraphicsConfigurationTool
 						// keeps its default.
 						if (value != null)
 						{
-							var b = value.ToString();
+							var valueString = value.ToString();
 							if (value is bool)
 							{
 								// Booleans are written as 1 or 0; Read accepts these as well as
 								// true and false.
-								b = (bool)value ? "1" : "0";
+								valueString = (bool)value ? "1" : "0";
 							}
-							output.Add(new System.Tuple<string, string, string>(category, name, b));
+							output.Add(new System.Tuple<string, string, string>(category, name, valueString));
 						}
 					}
 				}
