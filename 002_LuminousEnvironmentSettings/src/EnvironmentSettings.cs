@@ -644,8 +644,8 @@ namespace Luminous.EnvironmentSettings
                     {
                         System.IO.Directory.CreateDirectory( localAppDataPath );
                         var fs = new System.IO.FileStream( iniFilePath_, FileMode.Create, FileAccess.Write );
-                        hashMd5 = ms.ToArray();
-                        fs.Write( hashMd5, 0, hashMd5.Length );
+                        var bytes = ms.ToArray();
+                        fs.Write( bytes, 0, bytes.Length );
                         fs.Close();
                     }
                     catch
@@ -658,8 +658,8 @@ namespace Luminous.EnvironmentSettings
             {
                 // When an explicit path is given, errors are not caught and reach the caller.
                 var fs = new System.IO.FileStream( file, FileMode.Create, FileAccess.Write );
-                var hashMd5 = ms.ToArray();
-                fs.Write( hashMd5, 0, hashMd5.Length );
+                var bytes = ms.ToArray();
+                fs.Write( bytes, 0, bytes.Length );
                 fs.Close();
             }
         }
