@@ -42,7 +42,7 @@ namespace GraphicsConfigurationTool
 		/// </summary>
 		public float GetAspectRatio()
 		{
-			return (float)Width / (float)Height;
+			return (float)Width / Height;
 		}
 
 		public override bool Equals(object obj)
